@@ -420,7 +420,7 @@ public class SceneCamera : MonoBehaviour
         UpdateColliders();
         for (int i = colliders.Length - 1; i >= 0; i--)
         {
-            Collider intersectionCollider = colliders[i];
+            Collider intersectionCollider = this.colliders[i];
 
             Collider[] colliders = Physics.OverlapSphere(intersectionCollider.transform.position, colliderRadius);
 
