@@ -157,6 +157,7 @@ public static class Scenes
             Make("Start 0", new Vector3(0f, 1.5f, -3f)),
             Make("Start 1", new Vector3(10f, 1.5f, -3f))
         };
+        points.GetComponent<MenuStartingPoints>().startingPoints[1].transform.rotation = Quaternion.Euler(0f, 90f, 0f);
         points.SetActive(true);
 
         LevelInfo survival = Level(Survival, "Survival", 3f, 6f, 9f);
