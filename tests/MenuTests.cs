@@ -67,7 +67,7 @@ public class MenuTests
         Scenes.Open(Scenes.Menu);
         Engine.Run(0.1f);
         var pedestal = GameObject.Find("Pedestal").GetComponent<LevelSelectPedastal>();
-        Assert.Null(pedestal.playLevelText.text);
+        Assert.Equal("", pedestal.playLevelText.text);
         Engine.Run(0.2f);
 
         Assert.Equal("#1 - Survival", pedestal.playLevelText.text);
@@ -161,7 +161,7 @@ public class MenuTests
         Save("Star1Message", "Again");
         Scenes.Open(Scenes.Menu);
         Engine.Run(2f);
-        Assert.Null(LaserMazerHUD.instance.starText.text);
+        Assert.Equal("", LaserMazerHUD.instance.starText.text);
         Assert.Equal("Again", new Savable("Star1Message", "").GetString());
     }
 

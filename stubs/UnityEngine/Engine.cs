@@ -38,6 +38,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Input.Reset();
+            Random.random = new System.Random(1);
             PlayerPrefs.DeleteAll();
             Application.platform = RuntimePlatform.Android;
             Screen.width = 1080;

@@ -52,6 +52,7 @@ namespace UnityEngine
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
+        public T[] GetComponents<T>() => owner.components.OfType<T>().ToArray();
         public bool CompareTag(string tag) => owner.tag == tag;
     }
 
@@ -99,6 +100,13 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { owner = this };
+            // As the engine's serializer does, public string and array fields are never null.
+            foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+            {
+                if (f.IsNotSerialized || f.GetValue(component) != null) continue;
+                if (f.FieldType == typeof(string)) f.SetValue(component, "");
+                if (f.FieldType.IsArray) f.SetValue(component, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+            }
             components.Add(component);
             Wake();
             return component;

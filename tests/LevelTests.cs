@@ -1,0 +1,261 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Counts the copies that a spawner makes of its prefab.</summary>
+public class Spawned : MonoBehaviour
+{
+    public static List<Spawned> all = new List<Spawned>();
+
+    void Awake() => all.Add(this);
+}
+
+public class LevelTests
+{
+    static readonly Vector3 walk = new Vector3(0f, 0f, 1f / 60f);
+
+    public LevelTests() => Engine.Reset();
+
+    static T Build<T>(string name, Vector3 position, System.Action<T> set) where T : MonoBehaviour, new()
+    {
+        GameObject g = Scenes.Make(name, position, null, false);
+        T script = g.AddComponent<T>();
+        set(script);
+        g.SetActive(true);
+        return script;
+    }
+
+    static SwitchableObject Laser(bool on) => Build<SwitchableObject>("Laser", Vector3.zero, l => l.switchedOn = on);
+
+    static void Respawn()
+    {
+        SceneCamera.instance.KillPlayer();
+        Engine.Run(0.6f);
+    }
+
+    [Fact]
+    public void SurvivalRunKeepsTheRecord()
+    {
+        Scenes.Install();
+        Scenes.Open(Scenes.Survival);
+        SurvivalMode mode = GameObject.Find("SurvivalMode").GetComponent<SurvivalMode>();
+        Engine.Run(2.3f);
+        Assert.Equal(("2", ".30"), (mode.timerTextLeft.text, mode.timerTextRight.text));
+
+        Rig.device = GameObject.Find("ARCamera").transform;
+        for (int i = 0; i < 300 && !SceneCamera.instance.dead; i++)
+            Rig.Walk(walk, 1);
+        Assert.True(SceneCamera.instance.dead);
+        Engine.Run(0.5f);
+        Assert.InRange(mode.endScreen.alpha, 0.3f, 0.7f);
+        Engine.Run(2f);
+        Assert.Equal((1f, 0f, true), (mode.endScreen.alpha, SceneCamera.instance.masterCanvas.alpha, mode.endScreen.interactable));
+        Assert.Equal("New Record!", mode.recordTimeText.text);
+        float record = new Savable(Scenes.Survival + "_bestTime", 0f).GetFloat();
+        Assert.Equal(mode.endTimeText.text, record.ToString("0.00"));
+        Assert.True(SceneCamera.instance.dead);
+
+        mode.Replay();
+        Engine.Run(1.5f);
+        Assert.Equal((0f, 1f, "1"), (mode.endScreen.alpha, SceneCamera.instance.masterCanvas.alpha, mode.timerTextLeft.text));
+        SceneCamera.instance.KillPlayer();
+        Engine.Run(1.5f);
+        Assert.Equal("Record: " + record.ToString("0.00"), mode.recordTimeText.text);
+        Assert.Equal(record, new Savable(Scenes.Survival + "_bestTime", 0f).GetFloat());
+
+        mode.MainMenu();
+        Engine.Run(1.5f);
+        Assert.Equal(Scenes.Menu, SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void PulsesSwitchLasersAndTurnTimers()
+    {
+        SceneCamera sceneCamera = Rig.Stand();
+        SwitchableObject[] lasers = { Laser(false), Laser(true) };
+        PulseSwitcher pulse = Build<PulseSwitcher>("Pulse", Vector3.zero, p => p.lasers = lasers);
+        PulseSwitcher faster = Build<PulseSwitcher>("Faster", Vector3.zero, p => { p.lasers = new Switchable[] { Laser(false) }; p.speedChange = 1f; p.offset = 0.5f; });
+        RotateTimer rotate = Build<RotateTimer>("Rotate", Vector3.zero, r => r.pulseSwitcher = pulse);
+        Build<ResetTimer>("Reset", new Vector3(0f, 1f, 2f), r => r.pulseSwitchers = new[] { pulse }).gameObject.AddComponent<BoxCollider>().isTrigger = true;
+
+        Engine.Run(1.5f);
+        Assert.True(lasers[0].switchedOn && lasers[1].gameObject.activeSelf);
+        Assert.False(faster.lasers[0].gameObject.activeSelf);
+        Assert.Equal(90f, rotate.transform.localEulerAngles.y, 0);
+        Engine.Run(3f);
+        Assert.False(lasers[0].switchedOn || lasers[1].gameObject.activeSelf);
+        Engine.Run(2f);
+        Assert.True(lasers[0].switchedOn);
+
+        float angle = -1f, offsetTimer = -1f;
+        sceneCamera.RespawnPlayerEvent.AddListener(() => (angle, offsetTimer) = (rotate.transform.localEulerAngles.y, faster.timer));
+        Respawn();
+        Assert.Equal((0f, 0.5f), (angle, offsetTimer));
+
+        Engine.Run(2f);
+        Rig.Walk(walk, 110);
+        Assert.InRange(pulse.timer, 0f, 0.5f);
+    }
+
+    [Fact]
+    public void SpawnerCopiesReusesAndClears()
+    {
+        Rig.Stand();
+        GameObject prefab = Scenes.Make("Spawned", Vector3.zero, null, false);
+        prefab.AddComponent<Spawned>();
+        Spawned.all.Clear();
+        Transform parent = Scenes.Make("Scaled", Vector3.zero).transform;
+        GameObject spawner = Scenes.Make("Spawner", Vector3.zero, parent, false);
+        parent.localScale = new Vector3(2f, 2f, 2f);
+        spawner.transform.position = new Vector3(1f, 2f, 3f);
+        spawner.transform.rotation = Quaternion.Euler(0f, 45f, 0f);
+        SpawnPrefab spawn = spawner.AddComponent<SpawnPrefab>();
+        (spawn.prefabToSpawn, spawn.ratePerSecond, spawn.limit, spawn.deleteObjectsOnRespawn) = (prefab, 2f, 3, true);
+        spawner.SetActive(true);
+
+        Engine.Run(1.1f);
+        Assert.Equal(2, Spawned.all.Count);
+        Transform first = Spawned.all[0].transform;
+        Assert.Equal((new Vector3(1f, 2f, 3f), 45f, new Vector3(2f, 2f, 2f)), (first.position, first.eulerAngles.y, first.localScale));
+
+        first.position = Vector3.zero;
+        Engine.Run(1f);
+        Assert.Equal(3, Spawned.all.Count);
+        Assert.Equal(new Vector3(1f, 2f, 3f), first.position);
+
+        Respawn();
+        Assert.True(Spawned.all.TrueForAll(s => !s));
+    }
+
+    [Fact]
+    public void DroneFliesNearItsStartAndAvoidsWalls()
+    {
+        GameManager manager = Scenes.Make("GameManager", Vector3.zero).AddComponent<GameManager>();
+        Scenes.Box("Wall", new Vector3(1.1f, 2f, 0f), new Vector3(0.2f, 10f, 10f));
+        RandomFlyingMovement drone = Build<RandomFlyingMovement>("Drone", new Vector3(0f, 2f, 0f), d =>
+            (d.maxDistance, d.speed, d.turnRate, d.movingAudio) = (2f, 1f, 10f, new AudioClip()));
+        Engine.Frame();
+        float facing = 0f;
+        for (int i = 0; i < 600; i++)
+        {
+            Vector3 before = drone.transform.position;
+            Engine.Frame();
+            Vector3 moved = drone.transform.position - before;
+            facing += Vector3.Dot(moved.normalized, drone.transform.forward) / 600f;
+            Assert.True(drone.transform.position.x < 0.85f);
+            Assert.InRange((drone.transform.position - new Vector3(0f, 2f, 0f)).magnitude, 0f, 2.5f);
+            Assert.Equal(moved.magnitude * 60f, drone.GetComponent<AudioSource>().pitch, 2);
+        }
+        Assert.True(facing > 0.5f);
+        manager.fadeCounter = 1f;
+        Engine.Frame();
+        Assert.Equal(0f, drone.GetComponent<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void LightFlickersAroundItsIntensity()
+    {
+        GameObject lamp = Scenes.Make("Lamp", Vector3.zero);
+        lamp.AddComponent<Light>().intensity = 2f;
+        lamp.AddComponent<LightFlicker>().flickerAmount = 0.5f;
+        var seen = new HashSet<float>();
+        for (int i = 0; i < 30; i++)
+        {
+            Engine.Frame();
+            Assert.InRange(lamp.GetComponent<Light>().intensity, 1.5f, 2.5f);
+            seen.Add(lamp.GetComponent<Light>().intensity);
+        }
+        Assert.True(seen.Count > 20);
+    }
+
+    static Tile MakeTile(float z, bool kills)
+    {
+        Tile tile = Build<Tile>("Tile", new Vector3(0f, -0.49f, z), t =>
+        {
+            t.geo = Scenes.Box("TileGeo", t.transform.position, new Vector3(2f, 1f, 1f), t.transform).gameObject;
+            t.geo.AddComponent<Renderer>().material = new Material();
+            (t.steppedMaterial, t.footstep, t.killOnStep) = (new Material(), new AudioClip(), kills);
+        });
+        return tile;
+    }
+
+    [Fact]
+    public void TilesSwapMaterialPlayFootstepsAndKill()
+    {
+        SceneCamera sceneCamera = Rig.Stand();
+        Tile safe = MakeTile(1.5f, false), deadly = MakeTile(3.5f, true);
+        Material plain = safe.geo.GetComponent<Renderer>().material;
+        Scenes.Make("Stepper", Vector3.zero).AddComponent<TileStepper>();
+        Engine.Frame();
+
+        Rig.Walk(walk, 75);
+        Assert.Same(safe.steppedMaterial, safe.geo.GetComponent<Renderer>().material);
+        AudioSource footsteps = sceneCamera.feetCollider.GetComponents<AudioSource>()[1];
+        Assert.Equal((safe.footstep, true), (footsteps.clip, footsteps.isPlaying));
+        Rig.Walk(walk, 60);
+        Assert.Same(plain, safe.geo.GetComponent<Renderer>().material);
+        Assert.False(sceneCamera.dead);
+        Rig.Walk(walk, 60);
+        Assert.True(sceneCamera.dead);
+        Assert.Same(deadly.steppedMaterial, deadly.geo.GetComponent<Renderer>().material);
+        Engine.Run(0.6f);
+        Assert.NotSame(deadly.steppedMaterial, deadly.geo.GetComponent<Renderer>().material);
+    }
+
+    [Fact]
+    public void PlayerTriggerSwitchesObjectsForTheLivingPlayerOnly()
+    {
+        SceneCamera sceneCamera = Rig.Stand();
+        sceneCamera.autoRespawn = false;
+        GameObject door = Scenes.Make("Door", Vector3.zero, null, false), wall = Scenes.Make("Wall", Vector3.zero);
+        PlayerTrigger trigger = Build<PlayerTrigger>("Trigger", new Vector3(0f, 1f, 2f), t => (t.enableOnTrigger, t.disableOnTrigger) = (new[] { door }, new[] { wall }));
+        trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+
+        Scenes.Make("Ball", new Vector3(0f, 1f, 2f)).AddComponent<SphereCollider>();
+        Engine.Run(0.1f);
+        sceneCamera.KillPlayer();
+        Rig.Walk(walk, 120);
+        Assert.Equal((false, true), (door.activeSelf, wall.activeSelf));
+
+        sceneCamera.RespawnPlayer();
+        Engine.Run(1.5f);
+        Rig.Walk(walk, 120);
+        Assert.Equal((true, false), (door.activeSelf, wall.activeSelf));
+    }
+
+    [Fact]
+    public void TapHoldsASwitchWithinReach()
+    {
+        Scenes.Make("EventSystem", Vector3.zero).AddComponent<EventSystem>();
+        GameObject eye = Scenes.Make("Eye", Vector3.zero);
+        eye.AddComponent<Camera>();
+        eye.AddComponent<RaycastInteraction>().raycastOnTap = ~0;
+        SwitchableObject[] lights = { Laser(false), Laser(false) };
+        InteractableSwitch near = Scenes.Box("Near", new Vector3(0f, 0f, 1.5f), Vector3.one).gameObject.AddComponent<InteractableSwitch>();
+        near.switchables = lights;
+        SwitchableObject farLight = Laser(false);
+        InteractableSwitch far = Scenes.Box("Far", new Vector3(0f, 0f, -5f), Vector3.one).gameObject.AddComponent<InteractableSwitch>();
+        far.switchables = new Switchable[] { farLight };
+
+        Input.mousePosition = new Vector3(540f, 960f, 0f);
+        Input.SetMouseButton(0, true);
+        Engine.Run(0.2f);
+        Assert.True(lights[0].switchedOn && lights[1].switchedOn);
+        Input.mousePosition = Vector3.zero;
+        Engine.Frame();
+        Assert.False(lights[0].switchedOn || lights[1].switchedOn);
+        Input.mousePosition = new Vector3(540f, 960f, 0f);
+        Engine.Frame();
+        Assert.True(lights[0].switchedOn);
+        Input.SetMouseButton(0, false);
+        Engine.Frame();
+        Assert.False(lights[0].switchedOn || lights[1].switchedOn);
+
+        eye.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        Input.SetMouseButton(0, true);
+        Engine.Frame();
+        Assert.False(farLight.switchedOn);
+    }
+}
