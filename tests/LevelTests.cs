@@ -258,4 +258,120 @@ public class LevelTests
         Engine.Frame();
         Assert.False(farLight.switchedOn);
     }
+
+    [Fact]
+    public void RiderIsCarriedAndTurnedByAPlatform()
+    {
+        SceneCamera sceneCamera = Rig.Stand();
+        sceneCamera.gameObject.AddComponent<RideOnMovingObject>().isSceneCamera = true;
+        BoxCollider platform = Scenes.Box("Platform", new Vector3(0.5f, -0.45f, 0.25f), new Vector3(3f, 1f, 3f));
+        platform.gameObject.AddComponent<RotatingObject>().rotationVelocity = new Vector3(0f, 90f, 0f);
+        Engine.Run(2f);
+
+        float yaw = sceneCamera.transform.eulerAngles.y;
+        Assert.Equal(platform.transform.eulerAngles.y, yaw, 0.03f * yaw);
+        Vector3 offset = sceneCamera.transform.position - platform.transform.position;
+        Vector3 carried = Quaternion.Euler(0f, yaw, 0f) * new Vector3(-0.5f, 0f, 0f);
+        Assert.Equal((carried.x, carried.z), (offset.x, offset.z), (a, b) => Mathf.Abs(a.Item1 - b.Item1) + Mathf.Abs(a.Item2 - b.Item2) < 0.05f);
+    }
+
+    [Fact]
+    public void RotatingObjectSpeedsUpAndEasesInAfterRespawn()
+    {
+        SceneCamera sceneCamera = Rig.Stand();
+        RotatingObject rotating = Build<RotatingObject>("Rotating", Vector3.zero, r => (r.rotationVelocity, r.speedChange) = (new Vector3(0f, 10f, 0f), new Vector3(0f, 2f, 0f)));
+        Engine.Run(3f);
+        Assert.Equal(5.67f + 28f, rotating.transform.eulerAngles.y, 0);
+
+        float atRespawn = 0f;
+        sceneCamera.RespawnPlayerEvent.AddListener(() => atRespawn = rotating.transform.eulerAngles.y);
+        Respawn();
+        Engine.Run(0.9f);
+        Assert.InRange(rotating.transform.eulerAngles.y - atRespawn, 5f, 8f);
+    }
+
+    static Waypoint Point(float x, float z, float time = 1f)
+    {
+        Waypoint point = Scenes.Make("Point", new Vector3(x, 0f, z)).AddComponent<Waypoint>();
+        point.transitionTime = time;
+        return point;
+    }
+
+    [Fact]
+    public void WaypointMoverLoopsAndStopsWhereTold()
+    {
+        Rig.Stand();
+        Waypoint[] points = { Point(0f, 0f), Point(2f, 0f), Point(2f, 2f) };
+        WaypointMover mover = Build<WaypointMover>("Mover", Vector3.zero, m => m.waypoints = points);
+        Engine.Run(2f);
+        Assert.InRange(Vector3.Distance(new Vector3(2f, 0f, 1f), mover.transform.position), 0f, 0.1f);
+        Engine.Run(1f);
+        Assert.InRange(Vector3.Distance(new Vector3(1f, 0f, 1f), mover.transform.position), 0f, 0.1f);
+
+        points[1].switchOffWhenReached = true;
+        mover.startPercentage = 0.5f;
+        Respawn();
+        Engine.Run(3f);
+        Assert.Equal(new Vector3(2f, 0f, 0f), mover.transform.position);
+    }
+
+    [Fact]
+    public void SwitchedWaypointFollowsTheSwitch()
+    {
+        Rig.Stand();
+        WaypointSwitched door = Build<WaypointSwitched>("Door", Vector3.zero, d => (d.offWaypoint, d.onWaypoint, d.switchedOn) = (Point(0f, 5f), Point(2f, 5f), false));
+        Engine.Frame();
+        Assert.Equal(new Vector3(0f, 0f, 5f), door.transform.position);
+        door.SwitchOn();
+        Engine.Run(0.5f);
+        Assert.Equal(1f, door.transform.position.x, 1);
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(2f, 0f, 5f), door.transform.position);
+        door.SwitchOff();
+        Engine.Run(1.1f);
+        Assert.Equal(new Vector3(0f, 0f, 5f), door.transform.position);
+
+        door.onWaypoint.transitionTime = 10f;
+        door.SwitchOn();
+        Respawn();
+        Assert.Equal(new Vector3(2f, 0f, 5f), door.transform.position);
+    }
+
+    [Fact]
+    public void SwitchablePropsStartInTheirStateAndSwitch()
+    {
+        Material on = new Material(), off = new Material();
+        SwitchableMaterial prop = Build<SwitchableMaterial>("Prop", Vector3.zero, m =>
+        {
+            m.gameObject.AddComponent<Renderer>();
+            (m.onMat, m.offMat, m.switchedOn) = (on, off, true);
+        });
+        Assert.Same(on, prop.GetComponent<Renderer>().material);
+        prop.SwitchOff();
+        Assert.Same(off, prop.GetComponent<Renderer>().material);
+
+        SwitchableObject laser = Laser(false);
+        Assert.False(laser.gameObject.activeSelf);
+        laser.SwitchOn();
+        Assert.True(laser.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SavedValuesAreSharedAndSwitchObjects()
+    {
+        var lives = new Savable("Lives", 3);
+        Assert.Equal(3, PlayerPrefs.GetInt("Please Enter Player Name 2Lives"));
+        var again = new Savable("Lives", 9);
+        Assert.Equal(3, again.GetInt());
+        lives.SetInt(5);
+        Assert.Equal(5, again.GetInt());
+
+        GameObject yes = Scenes.Make("Yes", Vector3.zero), no = Scenes.Make("No", Vector3.zero, null, false);
+        SavableSwitcher switcher = Build<SavableSwitcher>("Switcher", Vector3.zero, s =>
+            (s.variableName, s.compareToInt, s.enableIfTrue, s.enableIfFalse) = ("Mode", 1, new[] { yes }, new[] { no }));
+        Assert.Equal((false, true), (yes.activeSelf, no.activeSelf));
+        new Savable("Mode", 0).SetInt(1);
+        switcher.ForceUpdate();
+        Assert.Equal((true, false), (yes.activeSelf, no.activeSelf));
+    }
 }

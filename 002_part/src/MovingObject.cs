@@ -68,7 +68,7 @@ public abstract class MovingObject : Switchable
         rider.transform.position = riderPosition + (carried - riderPosition) * weight;
 
         float yaw = Mathf.DeltaAngle(previousRotation.eulerAngles.y, transform.rotation.eulerAngles.y);
-        rider.transform.Rotate(new Vector3(0.0f, yaw * weight, 0.0f));
+        rider.transform.rotation = Quaternion.AngleAxis(yaw * weight, Vector3.up) * rider.transform.rotation;
     }
 
     private void OnDestroy()
