@@ -311,6 +311,7 @@ public class LevelTests
         points[1].switchOffWhenReached = true;
         mover.startPercentage = 0.5f;
         Respawn();
+        Assert.InRange(mover.transform.position.x, 1f, 1.5f);
         Engine.Run(3f);
         Assert.Equal(new Vector3(2f, 0f, 0f), mover.transform.position);
     }

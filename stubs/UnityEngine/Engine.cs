@@ -181,7 +181,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, K, Q, R }
+    public enum KeyCode { K, Q, R }
 
     public static class Input
     {
@@ -247,7 +247,7 @@ namespace UnityEngine
         public static string GetString(string key) => values.TryGetValue(key, out object v) && v is string s ? s : string.Empty;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { Hidden }
 
     /// <summary>The phone's movie player is a device: the movie's name is printed.</summary>
     public static class Handheld

@@ -74,7 +74,7 @@ namespace UnityEngine.SceneManagement
         internal int handle;
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     /// <summary>A load takes effect at the end of the frame: the old scene's objects are destroyed,
     /// a new empty scene becomes active and sceneLoaded lets the host build it.</summary>
