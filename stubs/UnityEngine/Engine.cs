@@ -62,20 +62,18 @@ namespace UnityEngine
             for (fixedTimeGathered += delta; fixedTimeGathered >= Time.fixedDeltaTime - 1e-6f; fixedTimeGathered -= Time.fixedDeltaTime)
             {
                 Time.deltaTime = Time.fixedDeltaTime;
-                foreach (MonoBehaviour b in Live()) if (b.started) Send(b, "FixedUpdate");
+                foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Alive(b)) Send(b, "FixedUpdate");
                 Physics.CheckTriggers();
             }
             Time.deltaTime = delta;
-            foreach (MonoBehaviour b in Live()) if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
-            foreach (MonoBehaviour b in Live()) if (b.started && Alive(b)) Send(b, "Update");
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Alive(b)) Send(b, "Update");
             Resume(false);
             Resume(true);
             foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
             pendingDestroy.Clear();
             SceneManager.LoadPending();
         }
-
-        static MonoBehaviour[] Live() => behaviours.Where(Alive).ToArray();
 
         static bool Alive(MonoBehaviour b) => !b.destroyed && b.gameObject.activeInHierarchy;
 

@@ -9,21 +9,19 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool isTrigger;
+        public Vector3 center;
 
         internal abstract Vector3 Closest(Vector3 point);
         internal abstract void Bounds(out Vector3 min, out Vector3 max);
         internal abstract Vector3 SurfaceNormal(Vector3 point);
         internal float Distance(Vector3 point) => (point - Closest(point)).magnitude;
-        internal Vector3 worldCenter => transform.position + Vector3.Scale(Center, transform.lossyScale);
-        internal abstract Vector3 Center { get; }
+        internal Vector3 worldCenter => transform.position + Vector3.Scale(center, transform.lossyScale);
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
 
-        internal override Vector3 Center => center;
         internal float worldRadius
         {
             get
@@ -50,10 +48,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
-        internal override Vector3 Center => center;
         Vector3 half
         {
             get
@@ -93,7 +89,7 @@ namespace UnityEngine
         const int DefaultRaycastLayers = ~(1 << 2);
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> All(int layerMask) => Engine.objects.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
+        static Collider[] All(int layerMask) => Engine.objects.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
             .SelectMany(g => g.components.OfType<Collider>()).ToArray();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -124,9 +120,8 @@ namespace UnityEngine
             float enter = 0f, exit = maxDistance;
             for (int axis = 0; axis < 3; axis++)
             {
-                float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
-                float d = axis == 0 ? direction.x : axis == 1 ? direction.y : direction.z;
-                float lo = (axis == 0 ? min.x : axis == 1 ? min.y : min.z) - radius, hi = (axis == 0 ? max.x : axis == 1 ? max.y : max.z) + radius;
+                float Of(Vector3 v) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+                float o = Of(origin), d = Of(direction), lo = Of(min) - radius, hi = Of(max) + radius;
                 if (Mathf.Abs(d) < 1e-8f)
                 {
                     if (o < lo || o > hi) { t = 0f; return false; }
@@ -188,7 +183,7 @@ namespace UnityEngine
         // the scripts on both objects.
         internal static void CheckTriggers()
         {
-            Collider[] all = All(~0).ToArray();
+            Collider[] all = All(~0);
             var now = new HashSet<(Collider, Collider)>();
             foreach (Collider trigger in all.Where(c => c.isTrigger))
                 foreach (Collider other in all)
