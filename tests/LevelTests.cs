@@ -41,8 +41,8 @@ public class LevelTests
         Scenes.Install();
         Scenes.Open(Scenes.Survival);
         SurvivalMode mode = GameObject.Find("SurvivalMode").GetComponent<SurvivalMode>();
-        Engine.Run(2.3f);
-        Assert.Equal(("2", ".30"), (mode.timerTextLeft.text, mode.timerTextRight.text));
+        Engine.Run(2.8f);
+        Assert.Equal(("2", ".80"), (mode.timerTextLeft.text, mode.timerTextRight.text));
 
         Rig.device = GameObject.Find("ARCamera").transform;
         for (int i = 0; i < 300 && !SceneCamera.instance.dead; i++)
@@ -59,7 +59,7 @@ public class LevelTests
 
         mode.Replay();
         Engine.Run(1.5f);
-        Assert.Equal((0f, 1f, "1"), (mode.endScreen.alpha, SceneCamera.instance.masterCanvas.alpha, mode.timerTextLeft.text));
+        Assert.Equal((0f, 1f, "0"), (mode.endScreen.alpha, SceneCamera.instance.masterCanvas.alpha, mode.timerTextLeft.text));
         SceneCamera.instance.KillPlayer();
         Engine.Run(1.5f);
         Assert.Equal("Record: " + record.ToString("0.00"), mode.recordTimeText.text);

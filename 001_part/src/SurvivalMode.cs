@@ -34,9 +34,9 @@ public class SurvivalMode : MonoBehaviour {
 		}
 
 		// Whole and fractional seconds are drawn as separate texts; 12.345 shows "12" and ".35".
-		// ToString("0") rounds, so 12.7 shows "13" left.
-		timerTextRight.text = (timer % 1f).ToString(".00");
-		timerTextLeft.text = timer.ToString("0");
+		int hundredths = (int)(timer * 100f + 0.5f);
+		timerTextRight.text = (hundredths % 100 / 100f).ToString(".00");
+		timerTextLeft.text = (hundredths / 100).ToString("0");
 	}
 
 	void Restart()
