@@ -71,7 +71,7 @@ public class MenuTests
         Engine.Run(0.2f);
 
         Assert.Equal("#1 - Survival", pedestal.playLevelText.text);
-        Assert.Equal(pedestal.transform.position, GameObject.Find("Survival preview").transform.position);
+        Assert.Equal(pedestal.transform.position, GameObject.Find("Survival preview(Clone)").transform.position);
         Assert.Equal((0.3f, false), (pedestal.previousLevelButton.alpha, pedestal.previousLevelButton.interactable));
         Assert.Equal((1f, true), (pedestal.nextLevelButton.alpha, pedestal.nextLevelButton.interactable));
         Assert.Equal("Best time: 25.00", pedestal.longestTimeText.text);
@@ -86,8 +86,8 @@ public class MenuTests
         pedestal.NextLevel();
         Engine.Frame();
         Assert.Equal("#2 - Spiral", pedestal.playLevelText.text);
-        Assert.Null(GameObject.Find("Survival preview"));
-        Assert.NotNull(GameObject.Find("Spiral preview"));
+        Assert.Null(GameObject.Find("Survival preview(Clone)"));
+        Assert.NotNull(GameObject.Find("Spiral preview(Clone)"));
         Assert.True(pedestal.anim.GetBool("Next"));
         Assert.Equal((1f, "5 required", 0f), (pedestal.unlockCanvas.alpha, pedestal.unlockText.text, pedestal.infoCanvas.alpha));
         Assert.Equal((0.3f, false), (pedestal.playLevelButton.alpha, pedestal.playLevelButton.interactable));
@@ -180,6 +180,7 @@ public class MenuTests
     [Fact]
     public void MainMenuButtonLoadsThroughTheManager()
     {
+        GameManager manager = Scenes.Make("GameManager", Vector3.zero).AddComponent<GameManager>();
         OpenMenu();
         Scenes.Make("Buttons", Vector3.zero).AddComponent<MainMenu>().LoadScene(Scenes.Survival);
         Engine.Run(0.3f);
@@ -187,6 +188,6 @@ public class MenuTests
         Assert.Equal(Scenes.Menu, SceneManager.GetActiveScene().name);
         Engine.Run(1f);
         Assert.Equal(Scenes.Survival, SceneManager.GetActiveScene().name);
-        Assert.False(GameManager.instance.loading);
+        Assert.Equal((manager, false), (GameManager.instance, manager.loading));
     }
 }

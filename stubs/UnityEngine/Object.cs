@@ -146,12 +146,14 @@ namespace UnityEngine
         }
 
         // Instantiate: copies the hierarchy with its components' serialized fields into the active
-        // scene; references inside the copied hierarchy point at the copies.
+        // scene; references inside the copied hierarchy point at the copies. The copy's root is named
+        // "<name>(Clone)"; its children keep their names.
         internal static T Copy<T>(T original, Vector3? position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, null, map);
+            copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform))
                     CopyFields(from, (Component)pair.Value, map);
