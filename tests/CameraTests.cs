@@ -183,6 +183,11 @@ public class CameraTests
         Assert.Equal(1f, overlay.alpha);
         Frames(ARTrackingState.ARTrackingStateNormal, 1);
         Assert.Equal((0f, false), (overlay.alpha, sceneCamera.trackingLock));
+
+        UnityEngine.Object.Destroy(overlay.gameObject);
+        Engine.Frame();
+        Frames(ARTrackingState.ARTrackingStateLimited, 15);
+        Assert.False(sceneCamera.trackingLock);
     }
 
     [Fact]

@@ -44,6 +44,11 @@ public class Recalibrating : MonoBehaviour
         _canvasGroup = GetComponent<CanvasGroup>();
     }
 
+    private void OnDestroy()
+    {
+        UnityEngine.XR.iOS.UnityARSessionNativeInterface.ARFrameUpdatedEvent -= UpdateArkitTrackingState;
+    }
+
     private IEnumerator ArCoreStatus()
     {
         while (true)

@@ -334,7 +334,7 @@ public class SceneCamera : MonoBehaviour
 
         transform.localScale = new Vector3(1,1,1);
 
-        velocity = driverDeltaPosition / Time.deltaTime;
+        velocity = driverDeltaPosition / Time.unscaledDeltaTime;
 
 
         ResolveCollisions();

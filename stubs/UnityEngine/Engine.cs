@@ -113,6 +113,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (owner.destroyed) throw new NullReferenceException(owner.GetType().Name + " has been destroyed");
             var coroutine = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(coroutine);
             Step(coroutine);
