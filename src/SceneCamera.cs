@@ -283,11 +283,11 @@ public class SceneCamera : MonoBehaviour
             // While locked, yaw changes go into the offset so the scene view does not turn.
             float yRotationDelta = driver.transform.eulerAngles.y - driverPreviousRotation.eulerAngles.y;
             
-            // This is a cosine, not an angle: 0.85 is about 32 degrees from straight down. Past
-            // that, yaw is only absorbed if lockRotationWhenLookingDown is set.
-            float angleBetweenNormalAndVertical = Vector3.Dot(transform.forward, gravity.normalized);
+            // 0.85 is about 32 degrees from straight down. Within that, yaw is only absorbed if
+            // lockRotationWhenLookingDown is set.
+            float cosineToStraightDown = Vector3.Dot(transform.forward, gravity.normalized);
 
-            if (angleBetweenNormalAndVertical < 0.85f || lockRotationWhenLookingDown)
+            if (cosineToStraightDown < 0.85f || lockRotationWhenLookingDown)
             {
                 yRotationOffset -= yRotationDelta;
             }
@@ -420,11 +420,11 @@ public class SceneCamera : MonoBehaviour
         UpdateColliders();
         for (int i = colliders.Length - 1; i >= 0; i--)
         {
-            Collider intersectionCollider = this.colliders[i];
+            Collider intersectionCollider = colliders[i];
 
-            Collider[] colliders = Physics.OverlapSphere(intersectionCollider.transform.position, colliderRadius);
+            Collider[] overlappingColliders = Physics.OverlapSphere(intersectionCollider.transform.position, colliderRadius);
 
-            foreach(Collider collider in colliders)
+            foreach(Collider collider in overlappingColliders)
             {
                 // Skips this player's own tag, the opt-out tag and triggers.
                 if (collider.CompareTag("Player") || collider.CompareTag(tagToIgnoreCollisions) || collider.isTrigger)
@@ -507,13 +507,13 @@ public class SceneCamera : MonoBehaviour
 
         RaycastHit hit;
 
-        if(Physics.SphereCast(transform.position + headOffset, colliderRadius, gravity.normalized, out hit, height - colliderRadius, (int)collisionLayers))
+        if(Physics.SphereCast(transform.position + headOffset, colliderRadius, gravity.normalized, out hit, height - colliderRadius, collisionLayers))
         {
-            float a = Vector3.Angle(gravity.normalized, -hit.normal);
+            float floorIncline = Vector3.Angle(gravity.normalized, -hit.normal);
 
             // Taken as floor only if at most 0.15 m above the current floor and tilted under 45
             // degrees. Otherwise floorHeight keeps its old value.
-            if (hit.point.y < floorHeight + stepThreshold && a < maxFloorIncline)
+            if (hit.point.y < floorHeight + stepThreshold && floorIncline < maxFloorIncline)
             {
 
                 Vector3 point = transform.position + headOffset + gravity.normalized * hit.distance;
@@ -537,7 +537,7 @@ public class SceneCamera : MonoBehaviour
         // 2/3 from head to feet.
         for(int i = 1; i < colliders.Length - 2; i++)
         {
-            colliders[i].transform.position = Vector3.Lerp(colliders[0].transform.position, feetCollider.transform.position, (float)i/(float)(colliders.Length-2));
+            colliders[i].transform.position = Vector3.Lerp(colliders[0].transform.position, feetCollider.transform.position, (float)i/(colliders.Length-2));
         }
     }
 
