@@ -124,7 +124,7 @@ public class LevelSelectPedastal : MonoBehaviour
 			currentLevel = currentLevel.nextLevel;
 		}
 
-		levelPreview = (GameObject)Instantiate(currentLevel.levelPreview, transform.position, transform.rotation);
+		levelPreview = Instantiate(currentLevel.levelPreview, transform.position, transform.rotation);
 		TurnOnButtons();
 
 		// A locked level hides its info and disables Play; demoMode unlocks everything.

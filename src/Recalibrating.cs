@@ -33,7 +33,7 @@ public class Recalibrating : MonoBehaviour
         // camera driver not moving.
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            UnityEngine.XR.iOS.UnityARSessionNativeInterface.ARFrameUpdatedEvent += UpdateArkitTrackingState;
+            UnityARSessionNativeInterface.ARFrameUpdatedEvent += UpdateArkitTrackingState;
         }
         else if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXEditor
                                                                   || Application.platform == RuntimePlatform.WindowsEditor)
@@ -46,7 +46,7 @@ public class Recalibrating : MonoBehaviour
 
     private void OnDestroy()
     {
-        UnityEngine.XR.iOS.UnityARSessionNativeInterface.ARFrameUpdatedEvent -= UpdateArkitTrackingState;
+        UnityARSessionNativeInterface.ARFrameUpdatedEvent -= UpdateArkitTrackingState;
     }
 
     private IEnumerator ArCoreStatus()
@@ -69,9 +69,7 @@ public class Recalibrating : MonoBehaviour
             yield return new WaitForEndOfFrame();
             yield return new WaitForEndOfFrame();
 
-            _prevPosition = new Vector3(SceneCamera.instance.driver.transform.position.x,
-                SceneCamera.instance.driver.transform.position.y,
-                SceneCamera.instance.driver.transform.position.z);
+            _prevPosition = SceneCamera.instance.driver.transform.position;
 
             if (_untrackedFrames == BadFrameCount)
             {

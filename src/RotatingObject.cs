@@ -17,10 +17,9 @@ public class RotatingObject : MovingObject
         // Angular speed changes linearly with the time spent moving. For example, a base of 10
         // plus a change of 2 per second gives 16 deg/s after 3 s.
         Vector3 velocity = rotationVelocity + (speedChange * timeMoving);
-        float tmpEase = Time.deltaTime * movingEase;
 
         // Move, taking into account distance to move as well as how much to ease
-        transform.localEulerAngles += velocity * tmpEase;
+        transform.localEulerAngles += velocity * (Time.deltaTime * movingEase);
     }
 
     protected override void OnReset()

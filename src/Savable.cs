@@ -67,7 +67,7 @@ public class Savable {
         if (appendPlayerName)
         {
             string currentPlayer = "Please Enter Player Name 2";
-            UnityEngine.PlayerPrefs.SetString("currentPlayer", currentPlayer);
+            PlayerPrefs.SetString("currentPlayer", currentPlayer);
             key = currentPlayer + newKey;
         }
         else
