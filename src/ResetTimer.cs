@@ -9,8 +9,8 @@ public class ResetTimer : PlayerTrigger {
 
 	protected override void ExecuteOnTrigger()
 	{
-		foreach (var x in pulseSwitchers) {
-			x.timer = 0f;
+		foreach (var pulseSwitcher in pulseSwitchers) {
+			pulseSwitcher.timer = 0f;
 		}
 	}
 }

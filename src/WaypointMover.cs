@@ -39,8 +39,8 @@ public class WaypointMover : MovingObject
     void AdvanceToNextCheckpoint()
     {
         // Both indices wrap, so the path loops, e.g. with 3 waypoints: 0→1, 1→2, 2→0.
-        previousWaypoint = ++previousWaypoint % waypoints.Length;
-        nextWaypoint = ++nextWaypoint % waypoints.Length;
+        previousWaypoint = (previousWaypoint + 1) % waypoints.Length;
+        nextWaypoint = (nextWaypoint + 1) % waypoints.Length;
         timer = 0.0f;
         // Arriving at a switch-off waypoint stops the timer by zeroing movingEase.
         if (waypoints[previousWaypoint].switchOffWhenReached)
